@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component has no runtime effect.
+/// </summary>
+public class sec10disab : MonoBehaviour {
+	
+	void Start (){
+		
+	}
+	
+	void Update (){
+		
+	}
+
+}
