@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Drivetrain : MonoBehaviour {
+	public int gear;
+	public float maxTorque;
+}

@@ -1,0 +1,2 @@
+public class FinishEnterlev32 : FinishEnter {
+}
