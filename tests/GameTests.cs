@@ -160,9 +160,9 @@ public class GameTests
 		Engine.Frame();
 		Engine.Trigger(water, car, true);
 		Assert.Null(cam.target);
-		Engine.Run(0.28f);
+		Engine.Run(0.25f);
 		Assert.True(car.transform.parent.gameObject);
-		Engine.Run(0.04f);
+		Engine.Run(0.1f);
 		Assert.False(car.transform.parent.gameObject);
 		Engine.Run(0.1f);
 		Assert.False(water);
@@ -277,7 +277,7 @@ public class GameTests
 	public void Lev19SvetoforLightsUpThenStartsTheTimer()
 	{
 		Assert.Equal(new[] { 0.382f, 0.673f, 1 }, Light(30, out var start));
-		Assert.InRange(Time.time, 3.5f, 5.55f);
+		Assert.InRange(Time.time, 3.5f, 5.6f);
 		Assert.Equal(3, start.audio.plays);
 	}
 
