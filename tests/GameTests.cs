@@ -274,7 +274,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Lev19SvetoforLightsUpThenStartsTheTimer()
+	public void Lev19SvetoforLightsUpThenTurnsOnTheGas()
 	{
 		Assert.Equal(new[] { 0.382f, 0.673f, 1 }, Light(30, out var start));
 		Assert.InRange(Time.time, 3.5f, 5.6f);
