@@ -168,7 +168,8 @@ namespace UnityEngine
 		// Opens a scene: every object of the old one goes, with its coroutines and invokes.
 		public static void LoadLevel(string name)
 		{
-			foreach (var g in GameObject.all.ToArray()) Object.Destroy(g);
+			foreach (var g in GameObject.all) g.dead = true;
+			GameObject.all.Clear();
 			Engine.pending.Clear();
 			Engine.routines.Clear();
 			loadedLevelName = name;
