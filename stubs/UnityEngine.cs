@@ -258,8 +258,9 @@ namespace UnityEngine
 			pending.Clear();
 			foreach (var b in added) Call(b, "Awake");
 			foreach (var b in added) Call(b, "Start");
+			var behaviours = GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
 			foreach (var method in new[] { "FixedUpdate", "Update", "LateUpdate" })
-				foreach (var b in GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray())
+				foreach (var b in behaviours)
 					if (b && b.enabled && b.gameObject.activeSelf) Call(b, method);
 			foreach (var r in routines.ToArray())
 				if (routines.Contains(r) && frames > r.frame && Time.time >= r.until) Step(r);
