@@ -10,8 +10,8 @@ public class lev19svetofor : MonoBehaviour
 	public GameObject svetofor;
 	public UILabel timer;
 	public int seconds;
-	private float i;
-	private float i2;
+	private float secondLightDelay;
+	private float thirdLightDelay;
 
 	/// <summary>
 	/// Gas input stays disabled and the light empty until coroutine S finishes the start sequence.
@@ -26,8 +26,8 @@ public class lev19svetofor : MonoBehaviour
 
 	void Start () {
 		// Delays before the second and third light steps, each 1 to 2 seconds.
-		i = Random.Range(1f, 2f); 
-		i2= Random.Range(1f, 2f); 
+		secondLightDelay = Random.Range(1f, 2f); 
+		thirdLightDelay= Random.Range(1f, 2f); 
 			StartCoroutine("S");
 	}
 	
@@ -54,10 +54,10 @@ public class lev19svetofor : MonoBehaviour
 		yield return new WaitForSeconds(1.5f);
 		audio.Play(); 
 		svetofor.GetComponent<UISprite>().fillAmount=0.382f;
-		yield return new WaitForSeconds(i);
+		yield return new WaitForSeconds(secondLightDelay);
 		audio.Play(); 
 		svetofor.GetComponent<UISprite>().fillAmount=0.673f;
-		yield return new WaitForSeconds(i2);
+		yield return new WaitForSeconds(thirdLightDelay);
 		audio.Play(); 
 		svetofor.GetComponent<UISprite>().fillAmount=1;
 		gazButton.GetComponent<UISlider>().enabled=true;
