@@ -27,7 +27,7 @@ public class FinishEnter : MonoBehaviour
 
             // The camera drops its target first, because the car is destroyed later.
             cam.GetComponent<CarCameras>().target = null;
-            StartCoroutine(CEN(1.0f));
+            StartCoroutine(EndLevel(1.0f));
 			
 			    if(!Application.loadedLevelName.Equals("level17")&&!Application.loadedLevelName.Equals("level24")&&!Application.loadedLevelName.Equals("level20"))
 			{
@@ -44,7 +44,7 @@ public class FinishEnter : MonoBehaviour
         }
     }
 
-    IEnumerator CEN(float waitingTime)
+    IEnumerator EndLevel(float waitingTime)
     {
         // The unlock is saved before the waits, so leaving early keeps it.
         PlayerPrefs.SetInt(NextLevelName, 1);

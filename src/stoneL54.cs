@@ -22,7 +22,7 @@ public class stoneL54 : MonoBehaviour {
 				// Disabling this collider makes the drop happen once; 4.5 seconds later the stone
 				// is handed to physics.
 				transform.collider.enabled=false;
-				StartCoroutine(CEN(1));
+				StartCoroutine(DropStone(1));
 
 			}
 		}
@@ -30,7 +30,7 @@ public class stoneL54 : MonoBehaviour {
 	}
 	
 	
-	IEnumerator CEN (float waitingTime){
+	IEnumerator DropStone (float waitingTime){
 
 
 		yield return new WaitForSeconds(4.5f);

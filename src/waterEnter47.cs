@@ -22,13 +22,13 @@ public class waterEnter47 : MonoBehaviour {
 				tempCar=other.gameObject.transform.parent.gameObject;
 				// With no target, later entries fail the check above until the level reloads.
 				cam.GetComponent<CarCameras>().target=null;
-				StartCoroutine(CEN(1));
+				StartCoroutine(RemoveCarAndReload(1));
 			}
 		}
 		
 	}
 	
-	IEnumerator CEN (float waitingTime){
+	IEnumerator RemoveCarAndReload (float waitingTime){
 		yield return new WaitForSeconds(0.3f);
 		Destroy(tempCar);
 		Application.LoadLevelAsync(Application.loadedLevelName);
