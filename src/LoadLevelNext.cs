@@ -5,10 +5,10 @@ public class LoadLevelNext : MonoBehaviour {
     public FinishEnter finEnt;
     public FinishEnterlev19 finEnt19;
     public FinishEnterlev32 finEnt32;
-    void OnPress(bool d)
+    void OnPress(bool isPressed)
     {
         // OnPress also fires on release with false, so only the press acts.
-        if (d)
+        if (isPressed)
         {
             loadPanel.SetActive(true);
             // The button's object name decides between restarting and advancing.
