@@ -42,7 +42,6 @@ public class spawnR51 : MonoBehaviour {
 		
 		Bumpy();
 		
-		float trah=Random.Range(-1.6f,1.6f);
 		// Spawnn needs at least five points; one object drops at each.
 		Instantiate(SpawnPrefab,Spawnn[0].position,Quaternion.identity);
 		Instantiate(SpawnPrefab,Spawnn[1].position,Quaternion.identity);
