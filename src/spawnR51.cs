@@ -54,11 +54,9 @@ public class spawnR51 : MonoBehaviour {
 	
 	IEnumerator DoBumpy(){
 		
-		Vector3 rot = new Vector3(1f, 1f, 1f);
-		
 		// Forty shakes 0.1 s apart last about four seconds before the final one.
 		for (int i=0;i<40;i++) {
-			CameraShake.Shake(3, Vector3.one, rot, 0.02f, 20f , 0f, 1f, false, null);
+			CameraShake.Shake(3, Vector3.one, Vector3.one, 0.02f, 20f , 0f, 1f, false, null);
 			yield return new WaitForSeconds(0.1f);
 		}
 		
